@@ -291,11 +291,13 @@ public class GameController : MonoBehaviour
 		
 						scoreText = GameObject.Find ("Score").GetComponent<Text> ();
 						scoreText.fontSize = Screen.height / 20;
+						gameOn = true;
 		
 				} else {
-						// The title screen path runs once per launch while titleScreen stays true:
+						// The title screen path runs once per launch, so it sets titleScreen false:
 						// it connects Play Games, creates the banner and hides everything used in
 						// play.
+						titleScreen = false;
 						SA_Singleton<GooglePlayConnection>.instance.connect ();	
 						SA_Singleton<AndroidAdMobController>.instance.Init (MY_BANNERS_AD_UNIT_ID);
 						banner1 = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner (TextAnchor.UpperCenter, GADBannerSize.BANNER);
