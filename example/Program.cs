@@ -13,18 +13,23 @@ public static class Game
 
 	public static void Main ()
 	{
-		Application.build = Build;
-		Build ();
-		Host.Frame (1 / 60f);
-		Show ();
+		Launch ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
 			Run (line);
 		}
 	}
 
+	/// <summary>A launch: the scene is loaded and its first frame runs.</summary>
+	public static void Launch ()
+	{
+		Application.build = Build;
+		Application.LoadLevel (0);
+		Run ("wait 0");
+	}
+
 	/// <summary>The scene: the objects the scripts look up by name or tag, with their components.</summary>
-	public static void Build ()
+	static void Build ()
 	{
 		menuPlayed = false;
 		GameObject menu = new GameObject ("Menu", "menu");
