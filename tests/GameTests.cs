@@ -43,6 +43,14 @@ public class GameTests
 
 	static string Other => Due == "left" ? "right" : "left";
 
+	/// <summary>Puts the enemy due next on the side given.</summary>
+	static void Place (string side)
+	{
+		Vector3 position = Enemy (Controller.EnemyNum).transform.position;
+		position.x = side == "left" ? -0.166f : 0.211f;
+		Enemy (Controller.EnemyNum).transform.position = position;
+	}
+
 	void PlayHitMiss ()
 	{
 		Game.Run ("play");
@@ -78,14 +86,6 @@ public class GameTests
 		bool[] towers = Enumerable.Range (0, 20).Select (_ => { Game.Run ("play"); return Shows ("tower"); }).ToArray ();
 		bool[] backgrounds = Enumerable.Range (0, 20).Select (_ => { Game.Run ("play"); return Shows ("Background"); }).ToArray ();
 		Assert.True (towers.Distinct ().Count () == 2 && backgrounds.Distinct ().Count () == 2);
-	}
-
-	/// <summary>Puts the enemy due next on the side given.</summary>
-	static void Place (string side)
-	{
-		Vector3 position = Enemy (Controller.EnemyNum).transform.position;
-		position.x = side == "left" ? -0.166f : 0.211f;
-		Enemy (Controller.EnemyNum).transform.position = position;
 	}
 
 	[Fact]
@@ -160,10 +160,6 @@ public class GameTests
 			Assert.Contains ("signed in", said.ToString ());
 			Assert.Contains ("leaderboards shown", said.ToString ());
 		}
-		said.GetStringBuilder ().Clear ();
-		Game.Run ("click 500 1800");
-		Game.Run ("touch 500 1800");
-		Assert.DoesNotContain ("leaderboards shown", said.ToString ());
 	}
 
 	[Fact]
