@@ -142,7 +142,7 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public static class Screen
 	{
