@@ -388,7 +388,7 @@ public class GameController : MonoBehaviour
 			foreach (Touch touch in Input.touches)
 			{ 
 				
-				if (touch.phase == TouchPhase.Began)
+				if (gameOn && touch.phase == TouchPhase.Began)
 				{ 
 
 						if (touch.position.x < Screen.width/2) {
@@ -409,11 +409,11 @@ public class GameController : MonoBehaviour
 				}
 			}
 		
-			if(Input.GetKeyDown("left"))
+			if(gameOn && Input.GetKeyDown("left"))
 			{
 				Left ();
 			}
-			if(Input.GetKeyDown("right"))
+			if(gameOn && Input.GetKeyDown("right"))
 			{
 				Right ();
 			}

@@ -106,8 +106,12 @@ public class GameTests
 		Assert.Equal (2, PlayerPrefs.GetInt ("hits"));
 		Assert.Equal (3, Controller.EnemyNum);
 		Assert.Contains ("sound: AtackSound", said.ToString ());
-		Game.Run (Other);
+		// A wrong touch and a key press in the same frame: the round ends and the key strikes no more.
+		Place ("left");
+		Input.key = "left";
+		Game.Run ("touch 1000 900");
 		Assert.True (Shows ("ScoreMenu"));
+		Assert.Equal (180, character.transform.rotation.eulerAngles.y);
 	}
 
 	[Fact]
