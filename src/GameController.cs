@@ -184,27 +184,18 @@ public class GameController : MonoBehaviour
 				}
 
 				//change character
-				Text tTmp = GameObject.Find ("BestScoreLabel").GetComponent<Text> ();
 				// Font sizes follow screen height, so a 1920 px tall screen gets 1920 / 26 = 73
 				// for labels and 1920 / 15 = 128 for the headings.
-				tTmp.fontSize = Screen.height / 26;
-				Text tTmp2 = GameObject.Find ("ScoreLabel").GetComponent<Text> ();
-				tTmp2.fontSize = Screen.height / 26;
+				GameObject.Find ("BestScoreLabel").GetComponent<Text> ().fontSize = Screen.height / 26;
+				GameObject.Find ("ScoreLabel").GetComponent<Text> ().fontSize = Screen.height / 26;
 				
-				Text tTmp3 = GameObject.Find ("BestHitsLabelChangeCharacter").GetComponent<Text> ();
-				tTmp3.fontSize = Screen.height / 26;
-				Text tTmp4 = GameObject.Find ("BestScoreLabelChangeCharacter").GetComponent<Text> ();
-				tTmp4.fontSize = Screen.height / 26;
-				Text tTmp5 = GameObject.Find ("HitsLabelChangeCharacter").GetComponent<Text> ();
-				tTmp5.fontSize = Screen.height / 26;
-				Text tTmp6 = GameObject.Find ("ScoreLabelChangeCharacter").GetComponent<Text> ();
-				tTmp6.fontSize = Screen.height / 26;
-				Text tTmp7 = GameObject.Find ("YouNeed").GetComponent<Text> ();
-				tTmp7.fontSize = Screen.height / 15;
-				Text tTmp8 = GameObject.Find ("Unlocked").GetComponent<Text> ();
-				tTmp8.fontSize = Screen.height / 15;
-				Text tTmp9 = GameObject.Find ("OR").GetComponent<Text> ();
-				tTmp9.fontSize = Screen.height / 26;
+				GameObject.Find ("BestHitsLabelChangeCharacter").GetComponent<Text> ().fontSize = Screen.height / 26;
+				GameObject.Find ("BestScoreLabelChangeCharacter").GetComponent<Text> ().fontSize = Screen.height / 26;
+				GameObject.Find ("HitsLabelChangeCharacter").GetComponent<Text> ().fontSize = Screen.height / 26;
+				GameObject.Find ("ScoreLabelChangeCharacter").GetComponent<Text> ().fontSize = Screen.height / 26;
+				GameObject.Find ("YouNeed").GetComponent<Text> ().fontSize = Screen.height / 15;
+				GameObject.Find ("Unlocked").GetComponent<Text> ().fontSize = Screen.height / 15;
+				GameObject.Find ("OR").GetComponent<Text> ().fontSize = Screen.height / 26;
 
 
 				youNeed = GameObject.FindGameObjectsWithTag ("youNeed");
