@@ -421,15 +421,15 @@ public class GameController : MonoBehaviour
 		}
 				for (int i=0; i<oCharacters.Length; i++) {
 						if (oCharacters [i].activeInHierarchy) {
-								sCharacter = (oCharacters [i]).name; 
+								sCharacter = oCharacters [i].name; 
 				
 						} 
 				}
-				string sTmp="" + sCharacter+" atakuje";//name of character - second animation
+				string sAttackState=sCharacter+" atakuje";//name of character - second animation
 		
 				// _anim is only set in the loop at the top of Update, so an active character has
 				// to exist before the first frame.
-				if (_anim.GetCurrentAnimatorStateInfo (0).IsName (sTmp)) {
+				if (_anim.GetCurrentAnimatorStateInfo (0).IsName (sAttackState)) {
 						_anim.SetBool("atack", false);
 				}
 
@@ -441,14 +441,12 @@ public class GameController : MonoBehaviour
 		/// </summary>
 		void checkEnemy ()
 		{
-        		String tmpS = "Przeciwnik" + EnemyNum;
-				GameObject oEnemyTmp;
-				oEnemyTmp = GameObject.Find (tmpS);
-				Vector3 mTmp = oEnemyTmp.transform.position;
+				GameObject oEnemyTmp = GameObject.Find ("Przeciwnik" + EnemyNum);
+				Vector3 position = oEnemyTmp.transform.position;
 		
 				if (!LeftPosition) {
 						UnityEngine.Debug.Log ("Prawa");
-						if (mTmp.x >= 0.199f) {
+						if (position.x >= 0.199f) {
 								if(sound>0){
 										audioSource.PlayOneShot(AtackSound, 1F);
 								}
@@ -487,7 +485,7 @@ public class GameController : MonoBehaviour
 						
 				} else {
 						UnityEngine.Debug.Log ("Lewa");
-						if (mTmp.x < -0.0489f) {
+						if (position.x < -0.0489f) {
 								if(sound>0){
 										audioSource.PlayOneShot(AtackSound, 1F);
 
@@ -582,9 +580,9 @@ public class GameController : MonoBehaviour
 				gameOverRecordText.text = "" + recordScore;
 
 				//menu
-				GameObject oTmp = GameObject.Find ("Score"); 
-				if (oTmp != null) {
-						oTmp.SetActive (false);
+				GameObject oScoreText = GameObject.Find ("Score"); 
+				if (oScoreText != null) {
+						oScoreText.SetActive (false);
 				}
 		
 
@@ -654,53 +652,48 @@ public class GameController : MonoBehaviour
 		void moveEnemys ()
 		{
 				for (int j=EnemyNum+1; j<(5+EnemyNum+1); j++) {
-						int tmp=j;
+						int iEnemy=j;
 						if (j > 5) {
-								tmp=tmp-5;
+								iEnemy=iEnemy-5;
 						}
-						String tmpS = "Przeciwnik" + tmp;
-						GameObject oEnemyTmp;
-						oEnemyTmp = GameObject.Find (tmpS);
+						GameObject oEnemyTmp = GameObject.Find ("Przeciwnik" + iEnemy);
 			
-						Vector3 mTmp = oEnemyTmp.transform.position;
+						Vector3 position = oEnemyTmp.transform.position;
 			
-						if (mTmp.y >= -0.25f) {
-								Vector3 mTmp2 = oEnemyTmp.transform.position;
-								mTmp2.y = -0.0104f;
-								oEnemyTmp.transform.position = mTmp2;
+						if (position.y >= -0.25f) {
+								Vector3 newPosition = oEnemyTmp.transform.position;
+								newPosition.y = -0.0104f;
+								oEnemyTmp.transform.position = newPosition;
 				
 						} 
 						// Exact float comparison: it only matches y values that were set to
 						// -0.4899 by this method.
-						if (mTmp.y == -0.4899f) {
-								Vector3 mTmp3 = oEnemyTmp.transform.position;
-								mTmp3.y = -0.2498f;
-								oEnemyTmp.transform.position = mTmp3;
+						if (position.y == -0.4899f) {
+								Vector3 newPosition = oEnemyTmp.transform.position;
+								newPosition.y = -0.2498f;
+								oEnemyTmp.transform.position = newPosition;
 
 						}
 						// This band around -0.745 stands for the bottom row.
-						if (mTmp.y < -0.74f &&  mTmp.y > -0.75f) {
-								Vector3 mTmp4 = oEnemyTmp.transform.position;
-								mTmp4.y = -0.4899f;
-								oEnemyTmp.transform.position = mTmp4;
+						if (position.y < -0.74f &&  position.y > -0.75f) {
+								Vector3 newPosition = oEnemyTmp.transform.position;
+								newPosition.y = -0.4899f;
+								oEnemyTmp.transform.position = newPosition;
 						}
 			
 			
 						if (!oEnemyTmp.GetComponent<Collider2D>().enabled) {
-								bool bTmp = false;
-				
-								bTmp = CheckIfLastPositionIsEmpty ();
-								if (bTmp) {
-										Vector3 mTmp5 = oEnemyTmp.transform.position;
-										mTmp5.y = -0.745f;
+								if (CheckIfLastPositionIsEmpty ()) {
+										Vector3 newPosition = oEnemyTmp.transform.position;
+										newPosition.y = -0.745f;
 										if (UnityEngine.Random.Range (1, 3) == 2) {
-												mTmp5.x = -0.166f;
+												newPosition.x = -0.166f;
 										} else {
-												mTmp5.x = 0.211f;
+												newPosition.x = 0.211f;
 										}
 									
 										oEnemyTmp.GetComponent<Collider2D>().enabled = true;
-										oEnemyTmp.transform.position = mTmp5;
+										oEnemyTmp.transform.position = newPosition;
 				
 								}
 						}
@@ -723,9 +716,9 @@ public class GameController : MonoBehaviour
 		
 						for (int i=0; i<oCharacters.Length; i++) {
 								if (oCharacters [i].activeInHierarchy) {
-										Vector3 mTmp = oCharacters [i].transform.position;
-										mTmp.x = -0.0489f;
-										oCharacters [i].transform.position = mTmp;
+										Vector3 position = oCharacters [i].transform.position;
+										position.x = -0.0489f;
+										oCharacters [i].transform.position = position;
 										oCharacters [i].transform.rotation = Quaternion.Euler (0, 0, 0);
 				
 								}
@@ -745,10 +738,10 @@ public class GameController : MonoBehaviour
 				if (LeftPosition == true) {
 						for (int i=0; i<oCharacters.Length; i++) {
 								if (oCharacters [i].activeInHierarchy) {
-										Vector3 mTmp = oCharacters [i].transform.position;
-										mTmp.x = 0.0541f;
-										UnityEngine.Debug.Log (mTmp);
-										oCharacters [i].transform.position = mTmp;
+										Vector3 position = oCharacters [i].transform.position;
+										position.x = 0.0541f;
+										UnityEngine.Debug.Log (position);
+										oCharacters [i].transform.position = position;
 										oCharacters [i].transform.rotation = Quaternion.Euler (0, 180, 0);
 				
 								}
@@ -785,13 +778,11 @@ public class GameController : MonoBehaviour
 				bool bIsEmpty = true;
 
 				for (int i=1; i<6; i++) {
-						String tmpS = "Przeciwnik" + i;
-						GameObject oEnemyTmp;
-						oEnemyTmp = GameObject.Find (tmpS);
+						GameObject oEnemyTmp = GameObject.Find ("Przeciwnik" + i);
 			
-						Vector3 mTmp = oEnemyTmp.transform.position;
+						Vector3 position = oEnemyTmp.transform.position;
 			
-						if (mTmp.y < -0.74f &&  mTmp.y > -0.75f) {
+						if (position.y < -0.74f &&  position.y > -0.75f) {
 								bIsEmpty=false;
 						}
 		
